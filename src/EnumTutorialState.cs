@@ -1,0 +1,6 @@
+public enum EnumTutorialState
+{
+    PREPARE,
+    SHOWING,
+    COMPLETE
+}
