@@ -245,7 +245,7 @@ public class TutorialManager : MonoBehaviour
 		// truncated height plus 2.
 		int max = Int32.MinValue;
 		foreach(var i in list) {
-			if(i.transform.position.y > max) {
+			if((int)i.transform.position.y + 2 > max) {
 				max = (int)i.transform.position.y + 2;
 			}
 		}
@@ -482,6 +482,8 @@ public class TutorialManager : MonoBehaviour
 			return !(GetTutorialInfo((int)EnumTutorialType.ItemIngredient).IsComplelte());
 		} else if (LevelManager.THIS.currentLevel == 6) {
 			return !(GetTutorialInfo((int)EnumTutorialType.SquareBlock).IsComplelte());
+		} else if (LevelManager.THIS.currentLevel == 11) {
+			return !(GetTutorialInfo((int)EnumTutorialType.SquareThriving).IsComplelte());
 		} else if (LevelManager.THIS.currentLevel == 16) {
 			return !(GetTutorialInfo((int)EnumTutorialType.SquareSolidBlock).IsComplelte());
 		} else if (LevelManager.THIS.currentLevel == 17) {
@@ -994,7 +996,7 @@ public class TutorialManager : MonoBehaviour
 			squares[i].SetSortingOrder(4);
 
 			Vector3 squarePosition = squares[i].transform.position;
-			if (squarePosition.y > maxPosY) {
+			if (i == 0 || squarePosition.y > maxPosY) {
 				maxPosY = squarePosition.y;
 			}
 		}
@@ -1036,7 +1038,7 @@ public class TutorialManager : MonoBehaviour
 		tip.gameObject.SetActive(true);
 
 		List<Square> squares = LevelManager.THIS.GetSquaresByType(SquareTypes.SOLIDBLOCK);
-		// Unlike the thriving search, this one seeds from the first square, so boards lying
+		// Like the thriving search, this one seeds from the first square, so boards lying
 		// entirely below y = 0 still anchor at their highest square.
 		float maxPosY = 0f;
 		for (int i = 0; i < squares.Count; i++)
