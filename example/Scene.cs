@@ -9,7 +9,7 @@ public static class Scene
 {
     public static GameObject[] Build()
     {
-        GameObject[] roots = { Level(), Tutorials(), Map(), Ui(), Scripts() };
+        GameObject[] roots = { Level(), Tutorials(), Map(), CanvasGlobal(), CanvasPopup(), Scripts() };
         foreach (GameObject root in roots)
             root.SetActive(true);
         return roots;
@@ -71,21 +71,27 @@ public static class Scene
         return root;
     }
 
-    // CanvasGlobal's play menu, and CanvasPopup with the test ad, the tip panel and a demo button.
-    private static GameObject Ui()
+    private static GameObject CanvasGlobal()
     {
-        GameObject root = Root("UI");
-        Add<GraphicRaycaster>(root, "CanvasGlobal");
-        Make(root, "CanvasGlobal/MenuPlay/Image/PlayClone", 0f, -2f).SetActive(false);
-        Add<Canvas>(root, "CanvasGlobal/MenuPlay/Image/Image").sortingOrder = 3;
-        Add<Canvas>(root, "CanvasGlobal/MenuPlay/Image/ImageTarget").sortingOrder = 3;
-        Make(root, "CanvasPopup/AdTest").SetActive(false);
-        TipPanel panel = Add<TipPanel>(root, "CanvasPopup/TipPanel");
-        panel.titleText = Add<Text>(root, "CanvasPopup/TipPanel/Title");
-        panel.tipContent = Add<Text>(root, "CanvasPopup/TipPanel/Content");
-        panel.tip = Add<Image>(root, "CanvasPopup/TipPanel/Tip");
+        GameObject root = Root("CanvasGlobal");
+        root.AddComponent<GraphicRaycaster>();
+        Make(root, "MenuPlay/Image/PlayClone", 0f, -2f).SetActive(false);
+        Add<Canvas>(root, "MenuPlay/Image/Image").sortingOrder = 3;
+        Add<Canvas>(root, "MenuPlay/Image/ImageTarget").sortingOrder = 3;
+        return root;
+    }
+
+    // The test ad, the tip panel and a demo button.
+    private static GameObject CanvasPopup()
+    {
+        GameObject root = Root("CanvasPopup");
+        Make(root, "AdTest").SetActive(false);
+        TipPanel panel = Add<TipPanel>(root, "TipPanel");
+        panel.titleText = Add<Text>(root, "TipPanel/Title");
+        panel.tipContent = Add<Text>(root, "TipPanel/Content");
+        panel.tip = Add<Image>(root, "TipPanel/Tip");
         panel.gameObject.SetActive(false);
-        Add<Collider2D>(root, "CanvasPopup/DemoButton").gameObject.AddComponent<DemoButton>();
+        Add<Collider2D>(root, "DemoButton").gameObject.AddComponent<DemoButton>();
         return root;
     }
 
