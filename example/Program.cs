@@ -183,7 +183,7 @@ public static class Program
         Utils.MoveDirFile(Path.Combine(folder, "from"), Path.Combine(folder, "to"), false);
         Print("moved file's MD5", Utils.MD5file(Path.Combine(folder, "to/sub/level.txt")));
         Directory.Delete(folder, true);
-        Print("paths", "persistent " + Utils.PersistentDataPath() + ", content " + Utils.AppContentPath());
+        Print("paths", "persistent " + Utils.PersistentDataPath() + ", content " + Utils.AppContentPath() + ", asset bundles " + Utils.GenerateABPath);
         Application.platform = RuntimePlatform.Android;
         Print("paths on Android", "persistent " + Utils.PersistentDataPath() + ", content " + Utils.AppContentPath());
     }
