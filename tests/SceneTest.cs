@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
+
+// Static state (PlayerPrefs, the singletons, the scene) is shared: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Each test gets the start's own scene and leaves things as it found them: the scene destroyed,

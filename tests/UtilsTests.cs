@@ -5,9 +5,6 @@ using miretor;
 using UnityEngine;
 using Xunit;
 
-// Static state (PlayerPrefs, the singletons, the scene) is shared: the tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class UtilsTests
 {
     private const string Key = "AAECAwQFBgcICQoLDA0ODw==";
