@@ -16,8 +16,7 @@ namespace UnityEngine
             Time.unscaledTime += deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            MonoBehaviour[] behaviours = GameObject.roots.ToArray()
-                .SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>()).ToArray();
+            MonoBehaviour[] behaviours = GameObject.ActiveScene().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
             foreach (MonoBehaviour behaviour in behaviours)
                 if (behaviour && behaviour.enabled && behaviour.gameObject.activeInHierarchy) behaviour.Send("Update");
             foreach (Coroutine coroutine in coroutines.ToArray())

@@ -88,13 +88,19 @@ namespace UnityEngine
         {
             string[] path = name.Split(new[] { '/' }, 2);
             if (path.Length == 1)
-                return roots.ToArray().SelectMany(root => root.ActiveTree()).FirstOrDefault(go => go.name == name);
+                return ActiveScene().FirstOrDefault(go => go.name == name);
             foreach (GameObject root in roots.ToArray())
             {
                 Transform found = root.name == path[0] ? root.transform.Find(path[1]) : null;
                 if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
             }
             return null;
+        }
+
+        // Every active object of the scene, depth first from each root.
+        internal static IEnumerable<GameObject> ActiveScene()
+        {
+            return roots.ToArray().SelectMany(root => root.ActiveTree());
         }
 
         // This object and its descendants, depth first, while they are active in the hierarchy.

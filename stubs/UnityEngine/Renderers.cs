@@ -21,7 +21,7 @@ namespace UnityEngine
         // The scene's first active camera.
         public static Camera main
         {
-            get { return GameObject.roots.ToArray().SelectMany(root => root.GetComponentsInChildren<Camera>()).FirstOrDefault(); }
+            get { return GameObject.ActiveScene().Select(go => go.GetComponent<Camera>()).FirstOrDefault(camera => camera != null); }
         }
     }
 
