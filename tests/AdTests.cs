@@ -22,7 +22,7 @@ public class AdTests : SceneTest
         Assert.DoesNotContain(Shown, Trigger());
         Engine.Step(51f);
         string log = Trigger();
-        Assert.True(log.IndexOf("[AdSDK] interstitial loaded") < log.IndexOf(Shown));
+        Assert.InRange(log.IndexOf("[AdSDK] interstitial loaded"), 0, log.IndexOf(Shown));
         Assert.Contains("> 插屏广告 < 关闭", log);
     }
 
@@ -110,7 +110,7 @@ public class VideoTests : SceneTest
         calls.Clear();
         string log = Logged(() => video.showVideo(() => calls.Add("complete"), () => calls.Add("close"), () => calls.Add("reward")));
         Assert.Equal(new[] { "complete", "reward", "close", "loaded" }, calls);
-        Assert.True(log.IndexOf("[Adjust] event VedioAds_ImpressionAll") < log.IndexOf("[Adjust] event VedioAds_SuccessAll"));
+        Assert.InRange(log.IndexOf("[Adjust] event VedioAds_ImpressionAll"), 0, log.IndexOf("[Adjust] event VedioAds_SuccessAll"));
         Assert.True(video.isReady());
 
         video.cleanad();
