@@ -159,7 +159,8 @@ public static class Program
         Print("confirmed, panel shown", panel.gameObject.activeSelf);
         panel.Show();
         Print("picture tip shown", panel.tip.gameObject.activeSelf + ", text " + panel.tipContent.gameObject.activeSelf);
-        panel.Hide();
+        panel.OnConfirmBtnClick();
+        Print("picture tip confirmed, panel shown", panel.gameObject.activeSelf);
 
         Title("9. Demo button and 10. level reached");
         DemoButton button = GameObject.Find("DemoButton").GetComponent<DemoButton>();

@@ -33,6 +33,8 @@ public class TipPanel : MonoBehaviour
 
     public void Show()
     {
+        // The picture tip has no follow-up action: confirm only hides it.
+        this.onClose_ = null;
         tipContent.gameObject.SetActive(false);
         tip.gameObject.SetActive(true);
 

@@ -19,8 +19,9 @@ public class UiTests : SceneTest
         panel.Show();
         Assert.True(panel.gameObject.activeSelf && panel.tip.gameObject.activeSelf);
         Assert.False(panel.tipContent.gameObject.activeSelf);
-        panel.Hide();
-        Assert.False(panel.gameObject.activeSelf);
+        shownOnClose = false;
+        panel.OnConfirmBtnClick();
+        Assert.False(shownOnClose || panel.gameObject.activeSelf);
     }
 
     [Fact]
