@@ -16,6 +16,8 @@ public class TutorialManager : MonoBehaviour
 
 	public List<Item> items = new List<Item>();
 	private List<Item> tipItems = new List<Item>();
+	// items[0] as it was before the sort, which moves items in place.
+	private Component sortSource_;
 	public GameObject tutorial;
 	public GameObject text;
 	public GameObject canvas;
@@ -188,6 +190,7 @@ public class TutorialManager : MonoBehaviour
 
 		// Sorting happens before ShowTutorial so the path from GetItemsPositions follows the
 		// sorted order.
+		sortSource_ = items[0];
 		items.Sort(SortByDistance);
 
 		if(LevelManager.THIS.currentLevel <= 1)
@@ -224,13 +227,13 @@ public class TutorialManager : MonoBehaviour
 	private int SortByDistance(Item item1, Item item2)
 	{
 		//这里获取items[0]的位置信息
-		Component sourceItem = items[0];
+		Component sourceItem = sortSource_;
 		
 		//计算距离度
 		float distance1 = Vector3.Distance (sourceItem.transform.position, item1.transform.position);
 		float distance2 = Vector3.Distance (sourceItem.transform.position, item2.transform.position);
-		// Comparing distance2 with distance1 orders farther items from items[0] before nearer
-		// ones.
+		// Comparing distance2 with distance1 orders farther items from the combination's first
+		// item before nearer ones.
 		var result = distance2.CompareTo (distance1);
 		if (result != 0) {
 			return result;

@@ -63,6 +63,7 @@ public class TutorialTests : SceneTest
         Assert.Equal(1, raised);
         Assert.Equal(3, Tutorials.items.Count);
         Assert.All(Tutorials.items, item => Assert.Equal(("UI", 6, true), (item.sprRenderer.sortingLayerName, item.sprRenderer.sortingOrder, item.isCanClick)));
+        Assert.Equal(new[] { new Vector3(0f, -2f, 0f), new Vector3(-1f, -3f, 0f), new Vector3(-2f, -3f, 0f) }, Tutorials.items.Select(item => item.transform.position));
         Vector3[] path = Tutorials.GetItemsPositions();
         Assert.Equal(Tutorials.items[0].transform.position + new Vector3(.5f, -.5f, 0f), path[0]);
         Assert.Equal(new[] { path[0] }, path.Skip(3));
