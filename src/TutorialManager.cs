@@ -921,7 +921,8 @@ public class TutorialManager : MonoBehaviour
 		hand_.gameObject.SetActive(true);
 		
 		tutorial.SetActive(false);
-		tutorial.transform.localPosition = new Vector3(0f, 0f, -101f);
+		tutorial.transform.localPosition = Vector3.zero;
+		text.transform.localPosition = Vector3.zero;
 		
 		tip.SetActive(false);
 		
