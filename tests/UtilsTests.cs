@@ -76,8 +76,9 @@ public class UtilsTests
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Utils.MD5("abc"));
             Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", Utils.MD5(""));
             Assert.Equal(Utils.MD5("abc"), Utils.MD5file(file));
-            using (FileStream stream = new FileStream(file, FileMode.Open))
+            using (FileStream stream = File.OpenRead(file))
             {
+                Assert.Equal(Utils.MD5("abc"), Utils.MD5file(file));
                 stream.Position = 1;
                 Assert.Equal(Utils.MD5("bc"), Utils.MD5file(stream));
                 Assert.True(stream.CanRead);

@@ -54,7 +54,7 @@ namespace miretor {
             int randId = 0;
             System.Random rand = new System.Random();
             for (int i = 0; i < l.Count; i++) {
-                randId = rand.Next(0, l.Count);
+                randId = rand.Next(i, l.Count);
                 if (randId != 0) {
                     T t = l[i];
                     l[i] = l[randId];
@@ -208,7 +208,7 @@ namespace miretor {
         //calculate file md5 hash
         public static string MD5file(string file) {
             try {
-                FileStream fs = new FileStream(file, FileMode.Open);
+                FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
                 byte[] hash = new MD5CryptoServiceProvider().ComputeHash(fs);
                 fs.Close();
                 StringBuilder sb = new StringBuilder();
