@@ -71,7 +71,7 @@ public static class Program
         tutorials.EndTutorial();
         Print("fruits cleared", States() + " | tutorial shown " + tutorials.tutorial.activeSelf);
         Archive.Instance.completeLevel = 1;
-        Print("level 1 complete; first launch", InitScript.firstLauch + ", all passed " + tutorials.isAllPass);
+        Print("level 1 complete; first launch", InitScript.firstLaunch + ", all passed " + tutorials.isAllPass);
         SEventSystem.Instance.Publish("on_destroy_items");
         Print("fruits cleared on level 1 again", "the interstitial pacing starts at " + Time.time + " s");
 

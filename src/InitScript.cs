@@ -7,7 +7,7 @@ public class InitScript : MonoBehaviour
 {
     public static InitScript Instance;
     // True on the game's first launch only.
-    public static bool firstLauch;
+    public static bool firstLaunch;
 
     public bool IsDebug;
     public int CapOfLife = 5;
@@ -16,7 +16,7 @@ public class InitScript : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        firstLauch = PlayerPrefs.GetInt("Launched") == 0;
+        firstLaunch = PlayerPrefs.GetInt("Launched") == 0;
         PlayerPrefs.SetInt("Launched", 1);
         lifes = PlayerPrefs.GetInt("Lifes", CapOfLife);
     }

@@ -13,7 +13,7 @@ public class LevelManager : MonoBehaviour
 
     public static event Action OnLevelLoaded;
     public static event Action OnPreparePlay;
-    public static event Action OnCompleteInitBobm;
+    public static event Action OnCompleteInitBomb;
 
     public int currentLevel;
     // The level's move limit.
@@ -41,7 +41,7 @@ public class LevelManager : MonoBehaviour
     public void PreparePlay()
     {
         OnPreparePlay?.Invoke();
-        OnCompleteInitBobm?.Invoke();
+        OnCompleteInitBomb?.Invoke();
     }
 
     public List<Item> GetItemsByType(ItemsTypes type)

@@ -12,7 +12,7 @@ public class MapCamera : MonoBehaviour
         scrollingEnabled = true;
     }
 
-    public void DisEnableScrolling()
+    public void DisableScrolling()
     {
         scrollingEnabled = false;
     }

@@ -32,7 +32,7 @@ public class TutorialInfo
 
         // A saved completion is restored as PREPARE to COMPLETE, so it fires no callback and
         // writes nothing.
-        if (IsComplelte()) {
+        if (IsComplete()) {
             state = EnumTutorialState.COMPLETE;
         }
     }
@@ -43,7 +43,7 @@ public class TutorialInfo
         PlayerPrefs.SetInt("TuTorial_"+ID,0);
     }
 
-    public bool IsComplelte()
+    public bool IsComplete()
     {
         return (PlayerPrefs.GetInt("TuTorial_" + ID) == 1);
     }

@@ -68,7 +68,7 @@ public class TutorialManager : MonoBehaviour
 		tip = canvas.transform.Find("Tip").gameObject;
 
 		//消除动画播放完毕
-		SEventSystem.Instance.Subscribe("on_destroy_items", OnDesttroyItems);
+		SEventSystem.Instance.Subscribe("on_destroy_items", OnDestroyItems);
 		SEventSystem.Instance.Subscribe("on_fallingdown", OnItemsFallingDown);
 
 	}
@@ -77,20 +77,20 @@ public class TutorialManager : MonoBehaviour
 	{
 		LevelManager.OnLevelLoaded += CheckNewTarget;
 		LevelManager.OnPreparePlay += CheckShowTutorial;
-		LevelManager.OnCompleteInitBobm += CheckItemBomb;
+		LevelManager.OnCompleteInitBomb += CheckItemBomb;
 	}
 
 	private void OnDisable()
 	{
 		LevelManager.OnLevelLoaded -= CheckNewTarget;
 		LevelManager.OnPreparePlay -= CheckShowTutorial;
-		LevelManager.OnCompleteInitBobm -= CheckItemBomb;
+		LevelManager.OnCompleteInitBomb -= CheckItemBomb;
 	}
 
 	private void OnDestroy()
 	{
 		//玩家引导中退出游戏，将重置引导状态
-		if (!GetTutorialInfo(3).IsComplelte())
+		if (!GetTutorialInfo(3).IsComplete())
 		{
 			GetTutorialInfo(1).Reset();
 			GetTutorialInfo(2).Reset();
@@ -135,7 +135,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		TutorialInfo how2PlayInfo = GetTutorialInfo((int)EnumTutorialType.HowToPlay);
 		//为了保证包引导不出现
-		if (LevelManager.THIS.currentLevel <= 1 && !how2PlayInfo.IsComplelte()) {
+		if (LevelManager.THIS.currentLevel <= 1 && !how2PlayInfo.IsComplete()) {
 			StartCoroutine(WaitForCombine());
 		}
 	}
@@ -333,68 +333,68 @@ public class TutorialManager : MonoBehaviour
 		TutorialInfo tutorialInfo = GetTutorialInfo(id);
 		switch (enumTutorialType) {
 			case EnumTutorialType.LevelSelect:
-				if (tutorialInfo.IsComplelte() && Archive.Instance.completeLevel >= 1) {
+				if (tutorialInfo.IsComplete() && Archive.Instance.completeLevel >= 1) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.OpenLevel:
-				if (tutorialInfo.IsComplelte() && Archive.Instance.completeLevel >= 1) {
+				if (tutorialInfo.IsComplete() && Archive.Instance.completeLevel >= 1) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.Play:
-				if (tutorialInfo.IsComplelte() && Archive.Instance.completeLevel >= 1) {
+				if (tutorialInfo.IsComplete() && Archive.Instance.completeLevel >= 1) {
 					return;
 				}
 				break;
 			case EnumTutorialType.ItemStripped:
-				if (tutorialInfo.IsComplelte() && Archive.Instance.completeLevel >= 1) {
+				if (tutorialInfo.IsComplete() && Archive.Instance.completeLevel >= 1) {
 					return;
 				}
 				break;
 			//具体的初始化玩法引导
 			case EnumTutorialType.MoveLimit:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 2) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 2) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.TimeLimit:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 3) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 3) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.ItemIngredient:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 4) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 4) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.SquareBlock:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 6) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 6) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.SquareThriving:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 11) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 11) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.SquareSolidBlock:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 16) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 16) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.SquareWireBlock:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 17) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 17) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.ItemBombs:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 33) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 33) {
 					return;	
 				}
 				break;
 			case EnumTutorialType.ItemBombTimer:
-				if (tutorialInfo.IsComplelte() || LevelManager.THIS.currentLevel != 33) {
+				if (tutorialInfo.IsComplete() || LevelManager.THIS.currentLevel != 33) {
 					return;	
 				}
 				break;
@@ -464,7 +464,7 @@ public class TutorialManager : MonoBehaviour
 		//这里仅仅是获取到需要处理的道具
 		TutorialInfo howToPlayInfo = GetTutorialInfo((int)EnumTutorialType.HowToPlay);
 		TutorialInfo itemStrippedInfo = GetTutorialInfo((int)EnumTutorialType.ItemStripped);
-		if (LevelManager.Instance.currentLevel == 1 && howToPlayInfo.IsComplelte () && !itemStrippedInfo.IsComplelte ()) {
+		if (LevelManager.Instance.currentLevel == 1 && howToPlayInfo.IsComplete () && !itemStrippedInfo.IsComplete ()) {
 			LevelManager.Instance.preTutorial = false;
 			ShowTutorial(EnumTutorialType.ItemStripped);
 		}
@@ -476,23 +476,23 @@ public class TutorialManager : MonoBehaviour
 	public bool IsPreTutorial()
 	{
 		if (LevelManager.THIS.currentLevel == 1) {
-			return !(GetTutorialInfo((int)EnumTutorialType.HowToPlay).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.HowToPlay).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 2) {
-			return !(GetTutorialInfo((int)EnumTutorialType.MoveLimit).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.MoveLimit).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 3) {
-			return !(GetTutorialInfo((int)EnumTutorialType.TimeLimit).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.TimeLimit).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 4) {
-			return !(GetTutorialInfo((int)EnumTutorialType.ItemIngredient).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.ItemIngredient).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 6) {
-			return !(GetTutorialInfo((int)EnumTutorialType.SquareBlock).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.SquareBlock).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 11) {
-			return !(GetTutorialInfo((int)EnumTutorialType.SquareThriving).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.SquareThriving).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 16) {
-			return !(GetTutorialInfo((int)EnumTutorialType.SquareSolidBlock).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.SquareSolidBlock).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 17) {
-			return !(GetTutorialInfo((int)EnumTutorialType.SquareWireBlock).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.SquareWireBlock).IsComplete());
 		} else if (LevelManager.THIS.currentLevel == 33) {
-			return !(GetTutorialInfo((int)EnumTutorialType.ItemBombs).IsComplelte());
+			return !(GetTutorialInfo((int)EnumTutorialType.ItemBombs).IsComplete());
 		}
 		
 		return false;
@@ -529,7 +529,7 @@ public class TutorialManager : MonoBehaviour
 		levelsMap.Find("Character").GetComponent<SpriteRenderer>().sortingLayerName = LayerMask.LayerToName(LayerMask.NameToLayer("UI"));
 		
 		// Scrolling is stopped so the first level stays under the hand.
-		Camera.main.GetComponent<MapCamera>().DisEnableScrolling();
+		Camera.main.GetComponent<MapCamera>().DisableScrolling();
 	}
 
 	/// <summary>
@@ -1239,7 +1239,7 @@ public class TutorialManager : MonoBehaviour
 	/// clear made during HowToPlay ends Play and sets preTutorial again; a clear made during
 	/// ItemStripped ends that tutorial.
 	/// </summary>
-	private void OnDesttroyItems()
+	private void OnDestroyItems()
 	{
 		//方盒消失后,Map跳转进来道具消除后，自动进入游戏，所以不能影响第一次的玩法
 		if (LevelManager.THIS.currentLevel == 1 && Archive.Instance.completeLevel == 0) {
@@ -1252,9 +1252,9 @@ public class TutorialManager : MonoBehaviour
 			}
 		}
 		
-		// Runs only on level 1, when exactly one level is complete and InitScript.firstLauch is
+		// Runs only on level 1, when exactly one level is complete and InitScript.firstLaunch is
 		// set.
-		if(LevelManager.THIS.currentLevel == 1 && Archive.Instance.completeLevel == 1 && InitScript.firstLauch)
+		if(LevelManager.THIS.currentLevel == 1 && Archive.Instance.completeLevel == 1 && InitScript.firstLaunch)
 		{
 			InterstitialAdManager.Instance.Init();
 		}

@@ -272,7 +272,7 @@ public class TutorialTests : SceneTest
         info.state = EnumTutorialState.COMPLETE;
         info.state = EnumTutorialState.PREPARE;
         Assert.Empty(calls);
-        Assert.False(info.IsComplelte());
+        Assert.False(info.IsComplete());
 
         info.state = EnumTutorialState.SHOWING;
         info.state = EnumTutorialState.SHOWING;
