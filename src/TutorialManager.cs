@@ -90,11 +90,11 @@ public class TutorialManager : MonoBehaviour
 	private void OnDestroy()
 	{
 		//玩家引导中退出游戏，将重置引导状态
-		if (!GetTutorialInfo(3).IsComplete())
+		if (!GetTutorialInfo((int)EnumTutorialType.HowToPlay).IsComplete())
 		{
-			GetTutorialInfo(1).Reset();
-			GetTutorialInfo(2).Reset();
-			GetTutorialInfo(3).Reset();
+			GetTutorialInfo((int)EnumTutorialType.LevelSelect).Reset();
+			GetTutorialInfo((int)EnumTutorialType.OpenLevel).Reset();
+			GetTutorialInfo((int)EnumTutorialType.HowToPlay).Reset();
 		}
 	}
 
@@ -550,7 +550,6 @@ public class TutorialManager : MonoBehaviour
 		levelsMap.Find("Character").GetComponent<SpriteRenderer>().sortingLayerName = LayerMask.LayerToName(LayerMask.NameToLayer("Default"));
 		
 		//恢复Canvas Raycasers检查碰撞
-		GameObject canvasMap = GameObject.Find("Map/LevelsMap/CanvasMap");
 		levelsMap.Find("CanvasMap").GetComponent<GraphicRaycaster>().enabled = true;
 	}
 
@@ -809,10 +808,10 @@ public class TutorialManager : MonoBehaviour
 		
 		// Requires at least one bomb. The arrow is placed the same way as in the ingredient
 		// tutorial.
-		Vector3 ingredientsPos = bombs[0].transform.position;
-		arrow_.transform.position = new Vector3(ingredientsPos.x, ingredientsPos.y + 1.5F, ingredientsPos.z);
+		Vector3 bombPos = bombs[0].transform.position;
+		arrow_.transform.position = new Vector3(bombPos.x, bombPos.y + 1.5F, bombPos.z);
 		arrow_.transform.rotation = Quaternion.Euler(0F, 0F, 180F);
-		arrow_.PlayAnim(new Vector3(ingredientsPos.x, arrow_.transform.position.y + .2F, ingredientsPos.z));
+		arrow_.PlayAnim(new Vector3(bombPos.x, arrow_.transform.position.y + .2F, bombPos.z));
 		
 		arrow_.gameObject.SetActive(true);
 		
@@ -1211,11 +1210,11 @@ public class TutorialManager : MonoBehaviour
 		}
 	}
 	
-	private void SetItemsIsCanClick(List<Item> items, bool isTutorial)
+	private void SetItemsIsCanClick(List<Item> items, bool isCanClick)
 	{
 		for (int i = 0; i < items.Count; i++)
 		{
-			items[i].isCanClick = isTutorial;
+			items[i].isCanClick = isCanClick;
 		}
 	}
 
