@@ -46,8 +46,8 @@ public class VideoAd
         Dictionary<string, object> vunSetting = new Dictionary<string, object>();
         extraMap.Add(ATConst.SDK_SETTING.VUN_INIT_SETTING + "", Json.Serialize(vunSetting));
         //Mintegral
-        Dictionary<string, object> mintgralSetting = new Dictionary<string, object>();
-        extraMap.Add(ATConst.SDK_SETTING.MTG_INIT_SETTING + "", Json.Serialize(mintgralSetting));
+        Dictionary<string, object> mintegralSetting = new Dictionary<string, object>();
+        extraMap.Add(ATConst.SDK_SETTING.MTG_INIT_SETTING + "", Json.Serialize(mintegralSetting));
         //Baidu
         Dictionary<string, object> baiduSetting = new Dictionary<string, object>();
         extraMap.Add(ATConst.SDK_SETTING.BAIDU_INIT_SETTING + "", Json.Serialize(baiduSetting));
