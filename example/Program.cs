@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The start: plays the engine's part for the game's scripts (builds the scene, sends Unity's
 /// messages, steps frames, presses keys and clicks) and makes the calls that the rest of the game
-/// would make, once for each job, in the order a player meets them.
+/// would make, once for each feature, in the order a player meets them.
 /// </summary>
 public static class Program
 {

@@ -245,7 +245,7 @@ public class TutorialTests : SceneTest
     }
 
     [Fact]
-    public void MendedSlipsFindMaxYThrivingTextAndLevel11()
+    public void FindMaxYThrivingTextAndLevel11PreTutorial()
     {
         List<Item> fruits = Level.GetItemsByType(ItemsTypes.NONE).GetRange(0, 2);
         fruits[0].transform.position = new Vector3(0f, 1f, 0f);
