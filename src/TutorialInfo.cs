@@ -3,22 +3,22 @@ using UnityEngine;
 public class TutorialInfo
 {
     public int ID;
-    private EnumTutorialState m_state_;
+    private EnumTutorialState state_;
 
     public EnumTutorialState state {
-        get => m_state_; 
+        get => state_; 
         set {
             // Callbacks fire, and completion is saved, only on PREPARE to SHOWING and SHOWING to
             // COMPLETE. Any other change just stores the value.
-            if (value == EnumTutorialState.SHOWING && m_state_ == EnumTutorialState.PREPARE) {
+            if (value == EnumTutorialState.SHOWING && state_ == EnumTutorialState.PREPARE) {
                 OnShow?.Invoke();
             }
-            else if(value == EnumTutorialState.COMPLETE && m_state_ == EnumTutorialState.SHOWING) {
+            else if(value == EnumTutorialState.COMPLETE && state_ == EnumTutorialState.SHOWING) {
                 OnComplete?.Invoke();
                 PlayerPrefs.SetInt("TuTorial_"+ID,1);
             }
             
-            m_state_ = value;
+            state_ = value;
         }
     }
     
